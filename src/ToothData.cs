@@ -1,0 +1,194 @@
+using Priralin;
+using System;
+using UnityEngine;
+
+/// <summary>
+/// One labelled point on a tooth, with the direction pointing out of the surface and a view
+/// direction built from it.
+/// </summary>
+public class ArrowData
+{
+    public string name;
+
+    public Vector3 thePoint;
+
+    public Vector3 outDirection;
+
+    public Vector3 camDirection;
+}
+public class ArrowInfo
+{
+    /// <summary>
+    /// numArrows always equals arrows.Length once SetNumArrows has run.
+    /// </summary>
+    public int numArrows;
+    public ArrowData[] arrows;
+    public void SetNumArrows(int num)
+    {
+        this.numArrows = num;
+        this.arrows = new ArrowData[this.numArrows];
+        for (int i = 0; i < this.numArrows; i++)
+        {
+            this.arrows[i] = new ArrowData();
+        }
+    }
+}
+
+/// <summary>
+/// Singleton with per-tooth frames and arrow points for one side of the mouth. Indices 0 to 6 are
+/// lower teeth 1 to 7 and 7 to 13 are upper teeth 1 to 7.
+/// </summary>
+public class ToothData
+{
+    public const int NUM_PER_SIDE = 7;
+    public const int NUM_INFOS = 14;
+    public const int NUM_TEETH = 28;
+    public static ToothData instance;
+    public Spreadsheet toothInfoSheet;
+    public Spreadsheet dentalTermsSheet;
+
+    public ToothInfo[] info = new ToothInfo[14];
+    public ArrowInfo[] arrowInf = new ArrowInfo[14];
+    public ToothData()
+    {
+        for (int i = 0; i < 14; i++)
+        {
+            this.info[i] = new ToothInfo();
+            this.arrowInf[i] = new ArrowInfo();
+        }
+    }
+
+    public void LoadData()
+    {
+        for (int i = 0; i < 7; i++)
+        {
+            int num = i + 1;
+            this.LoadInfo("ToothData/Left/LL" + num + "/LL" + num + "_Point", i);
+            this.LoadInfo("ToothData/Left/UL" + num + "/UL" + num + "_Point", 7 + i);
+            this.LoadArrows("ToothData/Left/LL" + num + "/LL" + num + "_ArrowPoints", i);
+            this.LoadArrows("ToothData/Left/UL" + num + "/UL" + num + "_ArrowPoints", 7 + i);
+        }
+
+        toothInfoSheet = Spreadsheet.FromResourcePath("ToothData/ToothInfo");
+        dentalTermsSheet = Spreadsheet.FromResourcePath("ToothData/DentalTerms");
+    }
+
+    /// <summary>
+    /// Two passes over the children: the first counts qualifying meshes to size the array, the
+    /// second fills it. Both must apply the same filter or the indices will drift.
+    /// </summary>
+    public void LoadArrows(string fileName, int idx)
+    {
+        GameObject gameObject = Resources.Load(fileName) as GameObject;
+        int num = 0;
+        foreach (Transform transform in gameObject.transform)
+        {
+            if (transform)
+            {
+                MeshFilter component = transform.GetComponent<MeshFilter>();
+                if (component)
+                {
+                    Mesh sharedMesh = component.sharedMesh;
+                    if (!sharedMesh)
+                    {
+                        sharedMesh = component.mesh;
+                    }
+                    // Three vertices are the minimum needed for a point and two edge directions.
+                    if (sharedMesh && sharedMesh.vertexCount > 2)
+                    {
+                        num++;
+                    }
+                }
+            }
+        }
+        this.arrowInf[idx].SetNumArrows(num);
+        num = 0;
+        foreach (Transform transform2 in gameObject.transform)
+        {
+            if (transform2)
+            {
+                MeshFilter component2 = transform2.GetComponent<MeshFilter>();
+                if (component2)
+                {
+                    Mesh sharedMesh2 = component2.sharedMesh;
+                    if (!sharedMesh2)
+                    {
+                        sharedMesh2 = component2.mesh;
+                    }
+                    if (sharedMesh2 && sharedMesh2.vertexCount > 2)
+                    {
+                        this.arrowInf[idx].arrows[num].name = sharedMesh2.name;
+                        this.arrowInf[idx].arrows[num].thePoint = sharedMesh2.vertices[0];
+                        Vector3 vector = sharedMesh2.vertices[1] - sharedMesh2.vertices[0];
+                        vector.Normalize();
+                        Vector3 vector2 = sharedMesh2.vertices[2] - sharedMesh2.vertices[0];
+                        vector2.Normalize();
+                        // The outward normal is the negated cross product of the two edges, so it
+                        // depends on the vertex order in the mesh.
+                        this.arrowInf[idx].arrows[num].outDirection = -Vector3.Cross(vector, vector2);
+                        // Swizzles the non-normalized normal into the camera's axes, (x, y, z)
+                        // becoming (-x, z, -y). This is computed before normalization, so
+                        // camDirection keeps the cross product's length.
+                        this.arrowInf[idx].arrows[num].camDirection = new Vector3(0f - this.arrowInf[idx].arrows[num].outDirection.x, this.arrowInf[idx].arrows[num].outDirection.z, 0f - this.arrowInf[idx].arrows[num].outDirection.y);
+                        this.arrowInf[idx].arrows[num].outDirection.Normalize();
+                        num++;
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// If several children qualify, the last one wins.
+    /// </summary>
+    public void LoadInfo(string fileName, int idx)
+    {
+        GameObject gameObject = Resources.Load(fileName) as GameObject;
+        foreach (Transform transform in gameObject.transform)
+        {
+            if (transform)
+            {
+                MeshFilter component = transform.GetComponent<MeshFilter>();
+                if (component)
+                {
+                    Mesh sharedMesh = component.sharedMesh;
+                    if (!sharedMesh)
+                    {
+                        sharedMesh = component.mesh;
+                    }
+                    if (sharedMesh && sharedMesh.vertexCount > 2)
+                    {
+                        this.info[idx].centrePoint = sharedMesh.vertices[0];
+                        this.info[idx].upDirection = sharedMesh.vertices[1] - sharedMesh.vertices[0];
+                        this.info[idx].upDirection.Normalize();
+                        this.info[idx].sideDirection = sharedMesh.vertices[2] - sharedMesh.vertices[0];
+                        this.info[idx].sideDirection.Normalize();
+                        // side × up gives the front direction, completing the frame; the side
+                        // direction is not forced to be perpendicular to up.
+                        this.info[idx].frontDirection = Vector3.Cross(this.info[idx].sideDirection, this.info[idx].upDirection);
+                        this.info[idx].frontDirection.Normalize();
+                    }
+                }
+            }
+        }
+    }
+    public void Update(float elapsed)
+    {
+     
+    }
+
+    public static ToothData The()
+    {
+        if (instance == null)
+        {
+            instance = new ToothData();
+            instance.LoadData();
+        }
+        if (instance == null)
+        {
+            Debug.LogError("ToothData creation failed");
+            return null;
+        }
+        return instance;
+    }
+}
