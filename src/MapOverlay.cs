@@ -285,10 +285,11 @@ public class MapOverlay
 			return false;
 		}
 		
-		// Taps inside 0.71 of the ellipse return false, so they fall through to the single-tooth
-		// test in CheckButtonPresses.
+		// Taps inside 0.71 of the ellipse pick the quadrant under them; the rest picks a sector of
+		// the outer ring.
 		if (dist <= 0.71f) {
-			return false;
+			HitInnerRing (pos);
+			return true;
 		}
 
 		HitOuterRing (pos);

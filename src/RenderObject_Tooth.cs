@@ -204,7 +204,7 @@ public class RenderObject_Tooth : RenderObject_LoadedMesh
 		if (onlyInHigh) {
 			if (!dropAway) {
 				if (gameObject == null) {
-					if (currentLOD == LOD_HIGH) {
+					if (currentLOD == LOD_HIGH && game.ToothInTrial (theTooth)) {
 						StartRendering ();
 					}
 				}

@@ -95,11 +95,13 @@ public class Tooth
         {
             this.dentineObjectAmal = new RenderObject_Tooth(AmalgamModelName() + "_Dentine", this);
             this.dentineObjectAmal.onlyInHigh = true;
+            this.dentineObjectAmal.explodeEffect = 1;
         }
         if (game.HasComposite(upper, toothNumber, right))
         {
             this.dentineObjectComp = new RenderObject_Tooth(CompositeModelName() + "_Dentine", this);
             this.dentineObjectComp.onlyInHigh = true;
+            this.dentineObjectComp.explodeEffect = 1;
         }
     }
 
