@@ -111,7 +111,7 @@ public static class Player
 	{
 		GameCamera camera = GameCamera.The ();
 		Console.WriteLine ("camera point " + camera.rotatePoint + " direction " + camera.viewDirection + " zoom " + camera.zoom.ToString (CultureInfo.InvariantCulture));
-		foreach (GameObject root in new [] { RenderObject_Tooth.upperLeftToothRoot, RenderObject_Tooth.upperRightToothRoot, RenderObject_Tooth.lowerLeftToothRoot, RenderObject_Tooth.lowerRightToothRoot }) {
+		foreach (GameObject root in ToothRoots ()) {
 			foreach (Transform model in root.transform) {
 				Console.WriteLine ("model " + model.gameObject.name + " at " + model.position);
 			}
@@ -119,6 +119,11 @@ public static class Player
 		foreach (UIControl control in theGame.ui.roots) {
 			ShowControl (control, 0, 0);
 		}
+	}
+
+	public static GameObject[] ToothRoots ()
+	{
+		return new [] { RenderObject_Tooth.upperLeftToothRoot, RenderObject_Tooth.upperRightToothRoot, RenderObject_Tooth.lowerLeftToothRoot, RenderObject_Tooth.lowerRightToothRoot };
 	}
 
 	static void ShowControl (UIControl control, float x, float y)

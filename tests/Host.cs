@@ -17,7 +17,7 @@ static class Host
 	public static game Start ()
 	{
 		// Models that an earlier test left under the shared tooth roots go first
-		foreach (GameObject root in Roots ()) {
+		foreach (GameObject root in Player.ToothRoots ()) {
 			foreach (Transform model in root.transform) {
 				UnityEngine.Object.Destroy (model.gameObject);
 			}
@@ -27,17 +27,12 @@ static class Host
 		return Player.Start ();
 	}
 
-	static GameObject[] Roots ()
-	{
-		return new [] { RenderObject_Tooth.upperLeftToothRoot, RenderObject_Tooth.upperRightToothRoot, RenderObject_Tooth.lowerLeftToothRoot, RenderObject_Tooth.lowerRightToothRoot };
-	}
-
 	/// <summary>
 	/// The names of the models shown under the tooth roots.
 	/// </summary>
 	public static List<string> Models ()
 	{
-		return Roots ().SelectMany (root => root.transform.Cast<Transform> ()).Select (model => model.gameObject.name).ToList ();
+		return Player.ToothRoots ().SelectMany (root => root.transform.Cast<Transform> ()).Select (model => model.gameObject.name).ToList ();
 	}
 
 	/// <summary>
