@@ -188,8 +188,9 @@ public class SoundManager : MonoBehaviour
                 {
                     this.changeVolume = vol;
                 }
-                // Stops any fade-in still running on the same track so the volume change in
-                // CheckBackgroundFade takes over.
+                // Cancels a pending switch to another track and stops any fade running on the
+                // same track, so the volume change in CheckBackgroundFade takes over.
+                this.requestedBackIdx = idx;
                 this.totalFadeTime = -1f;
             } else
             {

@@ -26,6 +26,8 @@ public class TeethScreen : GameScreen
 
     public void OpenHelp()
     {
+        // A help already open goes first, so its controls do not stay on screen.
+        this.CloseHelp();
         this.theHelp = new HelpMenu();
     }
 
@@ -66,6 +68,7 @@ public class TeethScreen : GameScreen
     public override void OnDeactivate()
     {
         this.RemoveControls();
+        this.CloseHelp();
         base.OnDeactivate();
     }
 

@@ -68,5 +68,9 @@ public class HudTests
 		Assert.Equal ("OpenURL market://", upgrade.Substring (0, 17));
 		Assert.Single (upgrade.Split ('\n'), line => line.StartsWith ("OpenURL"));
 		Assert.StartsWith ("OpenURL http://", more);
+
+		// The map's help button opens help again, once however often it is pressed
+		Host.Run ("tap 880 585", "wait 0.3", "tap 880 585");
+		Assert.Single (game.The.ui.roots, root => root.name.StartsWith ("helpRoot"));
 	}
 }

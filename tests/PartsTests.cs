@@ -64,6 +64,13 @@ public class PartsTests
 		Assert.Equal (0.4f, music.volume, 4);
 		sound.UpdateSoundManager (1.5f);
 		Assert.Equal (0.8f, music.volume, 4);
+
+		// Asking for the playing track again cancels a pending switch
+		sound.PlayBackground (0, 2, 0.8f, true);
+		sound.PlayBackground (1, 2, 0.8f, true);
+		sound.UpdateSoundManager (3);
+		Assert.Equal ("Collect", music.clip.name);
+		Assert.Equal (0.8f, music.volume, 4);
 	}
 
 	[Fact]
