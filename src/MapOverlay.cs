@@ -31,9 +31,7 @@ public class HelpMenu
 		game.The.ui.Add (helpRoot);
 
 		nextButton = game.The.ui.FindControl<UIControl_Button> ("nextButton");
-		upgradeButton = null;
 		upgradeButton = game.The.ui.FindControl<UIControl_Button> ("upgradeButton");
-		moreButton = null;
 		moreButton = game.The.ui.FindControl<UIControl_Button> ("moreButton");
 
 		// Ignores input for 0.3 s after a stage is built, so the tap that advanced the stage
@@ -316,9 +314,9 @@ public class MapOverlay
 			Vector2 pos = game.GetMouseOrTouchPosition ();
 			// Re-centres the touch on the screen and scales it by half the screen height, the same
 			// units as toothMapPositions.
-			pos.y -= (float)Screen.height * 0.5f;
-			pos.x -= (float)Screen.width * 0.5f;
-			pos /= (float)Screen.height * 0.5f;
+			pos.y -= Screen.height * 0.5f;
+			pos.x -= Screen.width * 0.5f;
+			pos /= Screen.height * 0.5f;
 			
 			// A ring hit selects a group and skips the single-tooth test.
 			if (CheckCentralAreaPresses (pos)) {

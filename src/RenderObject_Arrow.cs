@@ -37,8 +37,7 @@ public class RenderObject_Arrow : RenderObject_LoadedMesh
 	/// </summary>
 	public override Material LoadMaterial (string texName)
 	{
-		string dentineTexName = "Materials/Mat_Dentine";
-		return Resources.Load (dentineTexName) as Material;
+		return Resources.Load ("Materials/Mat_Dentine") as Material;
 	}
 
 	public override void StartRendering ()
@@ -51,8 +50,7 @@ public class RenderObject_Arrow : RenderObject_LoadedMesh
 
 	protected override string TextureName ()
 	{
-		string dentineTexName = "Textures/Dentine_Diffuse";
-		return dentineTexName;
+		return "Textures/Dentine_Diffuse";
 	}
 
 	public override void Update ()

@@ -221,7 +221,7 @@ public class RenderObject_Tooth : RenderObject_LoadedMesh
 			Vector3 localYPos = new Vector3 (0, 1, 0);
 			// The parent's world up direction expressed in local space, so the offset moves the
 			// tooth along world y even under the mirrored roots.
-			Vector3 localPos = gameObject.transform.parent.transform.worldToLocalMatrix.MultiplyVector (localYPos);
+			Vector3 localPos = gameObject.transform.parent.worldToLocalMatrix.MultiplyVector (localYPos);
 			// Explode pushes along that direction; the drop pulls the other way.
 			localPos *= 15 * explodeEffect * game.explodeLevel - yAdjust;
 

@@ -158,8 +158,6 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void ChangeVolume(float vol, float spd)
     {
-        float a = 1f;
-        vol *= a;
         this.fadeSpeed = spd;
         if (this.playingVolume != vol)
         {
@@ -174,8 +172,6 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PlayBackground(int idx, float fadetime, float vol, bool loop)
     {
-        float a = 1f;
-        vol *= a;
         if (game.SOUND_OFF || game.MUSIC_OFF)
         {
             return;

@@ -74,18 +74,6 @@ public class Tooth
     /// </summary>
     public void StartRendering()
     {
-        string text = "ToothModels/Left/";
-        string text2 = string.Empty;
-        if (this.upper)
-        {
-            text2 = "UL" + this.toothNumber;
-        }
-        else
-        {
-            text2 = "LL" + this.toothNumber;
-        }
-        text = text + text2 + "/" + text2;
-      
         this.compositeObject = new RenderObject_Tooth(CompositeModelName(), this);
         this.compositeObject.StartRendering();
         this.amalgamObject = new RenderObject_Tooth(AmalgamModelName(), this);

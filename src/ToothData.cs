@@ -129,7 +129,7 @@ public class ToothData
                         // Swizzles the non-normalized normal into the camera's axes, (x, y, z)
                         // becoming (-x, z, -y). This is computed before normalization, so
                         // camDirection keeps the cross product's length.
-                        this.arrowInf[idx].arrows[num].camDirection = new Vector3(0f - this.arrowInf[idx].arrows[num].outDirection.x, this.arrowInf[idx].arrows[num].outDirection.z, 0f - this.arrowInf[idx].arrows[num].outDirection.y);
+                        this.arrowInf[idx].arrows[num].camDirection = new Vector3(-this.arrowInf[idx].arrows[num].outDirection.x, this.arrowInf[idx].arrows[num].outDirection.z, -this.arrowInf[idx].arrows[num].outDirection.y);
                         this.arrowInf[idx].arrows[num].outDirection.Normalize();
                         num++;
                     }
