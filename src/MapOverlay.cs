@@ -106,7 +106,7 @@ public class MapOverlay
 	/// <summary>
 	/// Entries 0..13 hold one half of the arch; 14..27 are the same teeth mirrored in x.
 	/// </summary>
-	public Vector2[] toothMapPositions = new Vector2[28];
+	public Vector2[] toothMapPositions = new Vector2[ToothData.NUM_TEETH];
 
 	public float pressTimer = -1;
 
@@ -131,15 +131,15 @@ public class MapOverlay
 		toothMapPositions [11] = new Vector2 (456, 274);
 		toothMapPositions [12] = new Vector2 (481, 340);
 		toothMapPositions [13] = new Vector2 (485, 445);
-		for (int n=0; n<14; n++) {
-			toothMapPositions [14 + n] = toothMapPositions [n];
+		for (int n=0; n<ToothData.NUM_INFOS; n++) {
+			toothMapPositions [ToothData.NUM_INFOS + n] = toothMapPositions [n];
 			// Mirrors about x = 256 in the 512-wide map, e.g. x 281 becomes 231.
-			toothMapPositions [14 + n].x = 512 - toothMapPositions [14 + n].x;
+			toothMapPositions [ToothData.NUM_INFOS + n].x = 512 - toothMapPositions [ToothData.NUM_INFOS + n].x;
 		}
 		
 		// Converts map pixels to units of half the screen height centred on the screen, matching
 		// CheckButtonPresses. E.g. (281,917) becomes (25/512, 405/512), about (0.049, 0.791).
-		for (int n=0; n<28; n++) {
+		for (int n=0; n<ToothData.NUM_TEETH; n++) {
 			toothMapPositions [n].y -= 512;
 			toothMapPositions [n].x -= 256;
 			toothMapPositions [n] /= 512;
@@ -204,7 +204,7 @@ public class MapOverlay
 	{
 		int hitItem = -1;
 		float hitDist = 100000;
-		for (int n=0; n<28; n++) {
+		for (int n=0; n<ToothData.NUM_TEETH; n++) {
 			if (showMode == SHOWMODE_AMALGAM) {
 				if (!game.HasAmalgamToothId (n)) {
 					continue;

@@ -8,13 +8,12 @@ using UnityEngine;
 public class SoundManager : MonoBehaviour
 {
     /// <summary>
-    /// Size of the effect pool; PlaySFX and The() loop to a literal 6, so a change here must be
-    /// made there too.
+    /// Size of the effect pool.
     /// </summary>
     private const int NUM_SFX_CHANNELS = 6;
     /// <summary>
-    /// Voice part indices into voiceParts, as loaded in LoadVoiceClips; NUM_PARTS must match that
-    /// array's length.
+    /// Voice part indices into voiceParts, as loaded in LoadVoiceClips; NUM_PARTS is that array's
+    /// length.
     /// </summary>
     public const int PART_WELCOME = 0;
     public const int PART_SHOP = 1;
@@ -36,9 +35,9 @@ public class SoundManager : MonoBehaviour
     private AudioSource playingBackground;
     private AudioSource playingVoice;
     public AudioSource playingNoise;
-    private AudioSource[] playingSfx = new AudioSource[6];
-    private AudioClip[] voiceParts = new AudioClip[4];
-    private AudioClip[] sfxs = new AudioClip[6];
+    private AudioSource[] playingSfx = new AudioSource[NUM_SFX_CHANNELS];
+    private AudioClip[] voiceParts = new AudioClip[NUM_PARTS];
+    private AudioClip[] sfxs = new AudioClip[NUM_SFX];
     private bool backGroundPlaying;
     public int playingBackIdx = 0;
     private int requestedBackIdx = 0;
@@ -87,20 +86,20 @@ public class SoundManager : MonoBehaviour
 
     public void LoadVoiceClips()
     {
-        this.voiceParts[0] = Resources.Load("Sounds/Welcome") as AudioClip;
-        this.voiceParts[1] = Resources.Load("Sounds/ShopVoice") as AudioClip;
-        this.voiceParts[2] = Resources.Load("Sounds/TrainingHelp") as AudioClip;
-        this.voiceParts[3] = Resources.Load("Sounds/JumpHelp") as AudioClip;
+        this.voiceParts[PART_WELCOME] = Resources.Load("Sounds/Welcome") as AudioClip;
+        this.voiceParts[PART_SHOP] = Resources.Load("Sounds/ShopVoice") as AudioClip;
+        this.voiceParts[PART_INTRO] = Resources.Load("Sounds/TrainingHelp") as AudioClip;
+        this.voiceParts[PART_JUMP_INTRO] = Resources.Load("Sounds/JumpHelp") as AudioClip;
     }
 
     private void LoadSoundEffects()
     {
-        this.sfxs[0] = Resources.Load("Sounds/SmallCollect") as AudioClip;
-        this.sfxs[1] = Resources.Load("Sounds/Collect") as AudioClip;
-        this.sfxs[2] = Resources.Load("Sounds/Collect") as AudioClip;
-        this.sfxs[3] = Resources.Load("Sounds/Effects/positive0") as AudioClip;
-        this.sfxs[4] = Resources.Load("Sounds/Effects/positive1") as AudioClip;
-        this.sfxs[5] = Resources.Load("Sounds/Effects/positive2") as AudioClip;
+        this.sfxs[SFX_SMALLCOLLECT] = Resources.Load("Sounds/SmallCollect") as AudioClip;
+        this.sfxs[SFX_MEDCOLLECT] = Resources.Load("Sounds/Collect") as AudioClip;
+        this.sfxs[SFX_LARGECOLLECT] = Resources.Load("Sounds/Collect") as AudioClip;
+        this.sfxs[SFX_POSITIVE0] = Resources.Load("Sounds/Effects/positive0") as AudioClip;
+        this.sfxs[SFX_POSITIVE1] = Resources.Load("Sounds/Effects/positive1") as AudioClip;
+        this.sfxs[SFX_POSITIVE2] = Resources.Load("Sounds/Effects/positive2") as AudioClip;
     }
 
     /// <summary>
@@ -117,7 +116,7 @@ public class SoundManager : MonoBehaviour
         // The loop keeps the last idle source, so free ones are reused from the top of the pool
         // down; the source at index 0 is returned only if it is the sole idle one or all are busy.
         AudioSource audioSource = this.playingSfx[0];
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < NUM_SFX_CHANNELS; i++)
         {
             if (!this.playingSfx[i].isPlaying)
             {
@@ -129,7 +128,7 @@ public class SoundManager : MonoBehaviour
             if (forceStart)
             {
                 audioSource = this.playingSfx[this.forceIdx++];
-                if (this.forceIdx >= 6)
+                if (this.forceIdx >= NUM_SFX_CHANNELS)
                 {
                     this.forceIdx = 0;
                 }
@@ -385,7 +384,7 @@ public class SoundManager : MonoBehaviour
             SoundManager.instance.playingBackground = gameObject.AddComponent<AudioSource>();
             SoundManager.instance.playingVoice = gameObject.AddComponent<AudioSource>();
             SoundManager.instance.playingNoise = gameObject.AddComponent<AudioSource>();
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < NUM_SFX_CHANNELS; i++)
             {
                 SoundManager.instance.playingSfx[i] = gameObject.AddComponent<AudioSource>();
             }

@@ -47,11 +47,11 @@ public class ToothData
     public Spreadsheet toothInfoSheet;
     public Spreadsheet dentalTermsSheet;
 
-    public ToothInfo[] info = new ToothInfo[14];
-    public ArrowInfo[] arrowInf = new ArrowInfo[14];
+    public ToothInfo[] info = new ToothInfo[NUM_INFOS];
+    public ArrowInfo[] arrowInf = new ArrowInfo[NUM_INFOS];
     public ToothData()
     {
-        for (int i = 0; i < 14; i++)
+        for (int i = 0; i < NUM_INFOS; i++)
         {
             this.info[i] = new ToothInfo();
             this.arrowInf[i] = new ArrowInfo();
@@ -60,13 +60,13 @@ public class ToothData
 
     public void LoadData()
     {
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < NUM_PER_SIDE; i++)
         {
             int num = i + 1;
             this.LoadInfo("ToothData/Left/LL" + num + "/LL" + num + "_Point", i);
-            this.LoadInfo("ToothData/Left/UL" + num + "/UL" + num + "_Point", 7 + i);
+            this.LoadInfo("ToothData/Left/UL" + num + "/UL" + num + "_Point", NUM_PER_SIDE + i);
             this.LoadArrows("ToothData/Left/LL" + num + "/LL" + num + "_ArrowPoints", i);
-            this.LoadArrows("ToothData/Left/UL" + num + "/UL" + num + "_ArrowPoints", 7 + i);
+            this.LoadArrows("ToothData/Left/UL" + num + "/UL" + num + "_ArrowPoints", NUM_PER_SIDE + i);
         }
 
         toothInfoSheet = Spreadsheet.FromResourcePath("ToothData/ToothInfo");

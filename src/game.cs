@@ -29,8 +29,8 @@ public class game : MonoBehaviour
 		for (int id = 0; id < ToothData.NUM_TEETH; id++) {
 			teeth [id] = new Tooth ();
 			teeth [id].upper = IsUpper (id);
-			teeth [id].right = id >= 14;
-			teeth [id].toothNumber = id % 7 + 1;
+			teeth [id].right = id >= ToothData.NUM_INFOS;
+			teeth [id].toothNumber = id % ToothData.NUM_PER_SIDE + 1;
 			teeth [id].StartRendering ();
 		}
 
@@ -52,7 +52,7 @@ public class game : MonoBehaviour
 
 	static bool IsUpper (int id)
 	{
-		return id % 14 >= 7;
+		return id % ToothData.NUM_INFOS >= ToothData.NUM_PER_SIDE;
 	}
 
 	// Every tooth has a composite filling; premolars and molars (4 to 7) have amalgam too
@@ -68,12 +68,12 @@ public class game : MonoBehaviour
 
 	public static bool HasAmalgamToothId (int id)
 	{
-		return HasAmalgam (IsUpper (id), id % 7 + 1, id >= 14);
+		return HasAmalgam (IsUpper (id), id % ToothData.NUM_PER_SIDE + 1, id >= ToothData.NUM_INFOS);
 	}
 
 	public static bool HasCompositeToothId (int id)
 	{
-		return HasComposite (IsUpper (id), id % 7 + 1, id >= 14);
+		return HasComposite (IsUpper (id), id % ToothData.NUM_PER_SIDE + 1, id >= ToothData.NUM_INFOS);
 	}
 
 	/// <summary>
@@ -81,11 +81,11 @@ public class game : MonoBehaviour
 	/// </summary>
 	public static Vector3 GetCentrePointFromTooth (int id)
 	{
-		Vector3 centre = ToothData.The ().info [id % 14].centrePoint;
+		Vector3 centre = ToothData.The ().info [id % ToothData.NUM_INFOS].centrePoint;
 		// From z up to y up, as RenderObject.StartRendering turns each model
 		Vector3 point = new Vector3 (centre.x, centre.z, -centre.y);
 		// The right roots mirror z; the upper roots shift by -adjustDown in x, the lower by +adjustDown
-		if (id >= 14) {
+		if (id >= ToothData.NUM_INFOS) {
 			point.z = -point.z;
 		}
 		point.x += IsUpper (id) ? -RenderObject_Tooth.adjustDown : RenderObject_Tooth.adjustDown;
