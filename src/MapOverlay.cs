@@ -323,12 +323,12 @@ public class MapOverlay
 				return;
 			}
 			
-			int tpitem = CheckMapHit (pos);
-			if (tpitem >= 0) {
-				Vector3 point = game.GetCentrePointFromTooth (tpitem);
+			int toothId = CheckMapHit (pos);
+			if (toothId >= 0) {
+				Vector3 point = game.GetCentrePointFromTooth (toothId);
 				LookAtPoint (point, 1.5f);
 
-				game.The.DropOtherTeeth (tpitem);
+				game.The.DropOtherTeeth (toothId);
 			}
 		}
 

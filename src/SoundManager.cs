@@ -223,11 +223,11 @@ public class SoundManager : MonoBehaviour
         {
             this.playingBackground.Stop();
         }
-        string text = this.backgroundNames[idx];
-        AudioClip audioClip = Resources.Load(text) as AudioClip;
+        string backgroundName = this.backgroundNames[idx];
+        AudioClip audioClip = Resources.Load(backgroundName) as AudioClip;
         if (audioClip == null)
         {
-            Debug.LogError("Error loading music " + text);
+            Debug.LogError("Error loading music " + backgroundName);
             return false;
         }
         this.playingBackground.clip = audioClip;
@@ -325,26 +325,26 @@ public class SoundManager : MonoBehaviour
             }
             if (this.changeVolume >= 0f)
             {
-                float num = this.changeVolume - this.playingVolume;
-                float num2 = this.fadeSpeed * elapsed;
+                float diff = this.changeVolume - this.playingVolume;
+                float step = this.fadeSpeed * elapsed;
                 // Snaps to the target once it is within one step, so the volume never overshoots
                 // or oscillates. With fadeSpeed 0.2 at 60 fps, a step is about 0.0033.
-                if (num < num2 && num > -num2)
+                if (diff < step && diff > -step)
                 {
                     this.playingVolume = this.changeVolume;
                     this.changeVolume = -1f;
                 }
                 else
                 {
-                    if (num < 0f)
+                    if (diff < 0f)
                     {
-                        num = -num2;
+                        diff = -step;
                     }
                     else
                     {
-                        num = num2;
+                        diff = step;
                     }
-                    this.playingVolume += num;
+                    this.playingVolume += diff;
                 }
                 this.playingBackground.volume = this.playingVolume;
             }

@@ -22,50 +22,50 @@ public class Tooth
     /// </summary>
     public string CompositeModelName()
     {
-        string text = "ToothModels/Left/";
-        string text2 = string.Empty;
+        string path = "ToothModels/Left/";
+        string toothName = string.Empty;
         if (this.upper)
         {
-            text2 = "UL" + this.toothNumber;
+            toothName = "UL" + this.toothNumber;
         }
         else
         {
-            text2 = "LL" + this.toothNumber;
+            toothName = "LL" + this.toothNumber;
         }
-        text = text + text2 + "/" + text2;
+        path = path + toothName + "/" + toothName;
         if (game.HasComposite(upper, toothNumber, right))
         {
-            text = text + "_Composite";
+            path = path + "_Composite";
         }
         else
         {
-            text = text + "_NoFilling";
+            path = path + "_NoFilling";
         }
-        return text;
+        return path;
     }
 
     public string AmalgamModelName()
     {
-        string text = "ToothModels/Left/";
-        string text2 = string.Empty;
+        string path = "ToothModels/Left/";
+        string toothName = string.Empty;
         if (this.upper)
         {
-            text2 = "UL" + this.toothNumber;
+            toothName = "UL" + this.toothNumber;
         }
         else
         {
-            text2 = "LL" + this.toothNumber;
+            toothName = "LL" + this.toothNumber;
         }
-        text = text + text2 + "/" + text2;
+        path = path + toothName + "/" + toothName;
         if (game.HasAmalgam(upper, toothNumber, right))
         {
-            text = text + "_Amalgam";
+            path = path + "_Amalgam";
         }
         else
         {
-            text = text + "_NoFilling";
+            path = path + "_NoFilling";
         }
-        return text;
+        return path;
     }
 
     /// <summary>

@@ -62,11 +62,11 @@ public class ToothData
     {
         for (int i = 0; i < NUM_PER_SIDE; i++)
         {
-            int num = i + 1;
-            this.LoadInfo("ToothData/Left/LL" + num + "/LL" + num + "_Point", i);
-            this.LoadInfo("ToothData/Left/UL" + num + "/UL" + num + "_Point", NUM_PER_SIDE + i);
-            this.LoadArrows("ToothData/Left/LL" + num + "/LL" + num + "_ArrowPoints", i);
-            this.LoadArrows("ToothData/Left/UL" + num + "/UL" + num + "_ArrowPoints", NUM_PER_SIDE + i);
+            int toothNumber = i + 1;
+            this.LoadInfo("ToothData/Left/LL" + toothNumber + "/LL" + toothNumber + "_Point", i);
+            this.LoadInfo("ToothData/Left/UL" + toothNumber + "/UL" + toothNumber + "_Point", NUM_PER_SIDE + i);
+            this.LoadArrows("ToothData/Left/LL" + toothNumber + "/LL" + toothNumber + "_ArrowPoints", i);
+            this.LoadArrows("ToothData/Left/UL" + toothNumber + "/UL" + toothNumber + "_ArrowPoints", NUM_PER_SIDE + i);
         }
 
         toothInfoSheet = Spreadsheet.FromResourcePath("ToothData/ToothInfo");
@@ -80,58 +80,58 @@ public class ToothData
     public void LoadArrows(string fileName, int idx)
     {
         GameObject gameObject = Resources.Load(fileName) as GameObject;
-        int num = 0;
+        int count = 0;
         foreach (Transform transform in gameObject.transform)
         {
             if (transform)
             {
-                MeshFilter component = transform.GetComponent<MeshFilter>();
-                if (component)
+                MeshFilter meshFilter = transform.GetComponent<MeshFilter>();
+                if (meshFilter)
                 {
-                    Mesh sharedMesh = component.sharedMesh;
+                    Mesh sharedMesh = meshFilter.sharedMesh;
                     if (!sharedMesh)
                     {
-                        sharedMesh = component.mesh;
+                        sharedMesh = meshFilter.mesh;
                     }
                     // Three vertices are the minimum needed for a point and two edge directions.
                     if (sharedMesh && sharedMesh.vertexCount > 2)
                     {
-                        num++;
+                        count++;
                     }
                 }
             }
         }
-        this.arrowInf[idx].SetNumArrows(num);
-        num = 0;
-        foreach (Transform transform2 in gameObject.transform)
+        this.arrowInf[idx].SetNumArrows(count);
+        count = 0;
+        foreach (Transform transform in gameObject.transform)
         {
-            if (transform2)
+            if (transform)
             {
-                MeshFilter component2 = transform2.GetComponent<MeshFilter>();
-                if (component2)
+                MeshFilter meshFilter = transform.GetComponent<MeshFilter>();
+                if (meshFilter)
                 {
-                    Mesh sharedMesh2 = component2.sharedMesh;
-                    if (!sharedMesh2)
+                    Mesh sharedMesh = meshFilter.sharedMesh;
+                    if (!sharedMesh)
                     {
-                        sharedMesh2 = component2.mesh;
+                        sharedMesh = meshFilter.mesh;
                     }
-                    if (sharedMesh2 && sharedMesh2.vertexCount > 2)
+                    if (sharedMesh && sharedMesh.vertexCount > 2)
                     {
-                        this.arrowInf[idx].arrows[num].name = sharedMesh2.name;
-                        this.arrowInf[idx].arrows[num].thePoint = sharedMesh2.vertices[0];
-                        Vector3 vector = sharedMesh2.vertices[1] - sharedMesh2.vertices[0];
-                        vector.Normalize();
-                        Vector3 vector2 = sharedMesh2.vertices[2] - sharedMesh2.vertices[0];
-                        vector2.Normalize();
+                        this.arrowInf[idx].arrows[count].name = sharedMesh.name;
+                        this.arrowInf[idx].arrows[count].thePoint = sharedMesh.vertices[0];
+                        Vector3 edge1 = sharedMesh.vertices[1] - sharedMesh.vertices[0];
+                        edge1.Normalize();
+                        Vector3 edge2 = sharedMesh.vertices[2] - sharedMesh.vertices[0];
+                        edge2.Normalize();
                         // The outward normal is the negated cross product of the two edges, so it
                         // depends on the vertex order in the mesh.
-                        this.arrowInf[idx].arrows[num].outDirection = -Vector3.Cross(vector, vector2);
+                        this.arrowInf[idx].arrows[count].outDirection = -Vector3.Cross(edge1, edge2);
                         // Swizzles the non-normalized normal into the camera's axes, (x, y, z)
                         // becoming (-x, z, -y). This is computed before normalization, so
                         // camDirection keeps the cross product's length.
-                        this.arrowInf[idx].arrows[num].camDirection = new Vector3(-this.arrowInf[idx].arrows[num].outDirection.x, this.arrowInf[idx].arrows[num].outDirection.z, -this.arrowInf[idx].arrows[num].outDirection.y);
-                        this.arrowInf[idx].arrows[num].outDirection.Normalize();
-                        num++;
+                        this.arrowInf[idx].arrows[count].camDirection = new Vector3(-this.arrowInf[idx].arrows[count].outDirection.x, this.arrowInf[idx].arrows[count].outDirection.z, -this.arrowInf[idx].arrows[count].outDirection.y);
+                        this.arrowInf[idx].arrows[count].outDirection.Normalize();
+                        count++;
                     }
                 }
             }
@@ -148,13 +148,13 @@ public class ToothData
         {
             if (transform)
             {
-                MeshFilter component = transform.GetComponent<MeshFilter>();
-                if (component)
+                MeshFilter meshFilter = transform.GetComponent<MeshFilter>();
+                if (meshFilter)
                 {
-                    Mesh sharedMesh = component.sharedMesh;
+                    Mesh sharedMesh = meshFilter.sharedMesh;
                     if (!sharedMesh)
                     {
-                        sharedMesh = component.mesh;
+                        sharedMesh = meshFilter.mesh;
                     }
                     if (sharedMesh && sharedMesh.vertexCount > 2)
                     {
